@@ -174,9 +174,11 @@ public class AkCanvasScaler : MonoBehaviour
 					break;
 
 				case UiScaleMode.MatchHeight:
-					child.anchoredPosition = new Vector2 (child.anchoredPosition.x + topVar, child.anchoredPosition.y);
+					if (child.anchoredPosition.x > 0)
+						child.anchoredPosition = new Vector2 (child.anchoredPosition.x + topVar, child.anchoredPosition.y);
 
-					child.anchoredPosition = new Vector2 (child.anchoredPosition.x + bottomVar, child.anchoredPosition.y);
+					if (child.anchoredPosition.x < 0)
+						child.anchoredPosition = new Vector2 (child.anchoredPosition.x + bottomVar, child.anchoredPosition.y);
 					break;
 			}
 		}

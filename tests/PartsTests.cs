@@ -76,6 +76,43 @@ public class PartsTests
 	}
 
 	[Fact]
+	public void AkCanvasScalerRescalesAndShiftsOutwardInEachMode ()
+	{
+		Screen.width = 960;
+		Screen.height = 480;
+		var expected = new Dictionary<UiScaleMode, (float x, float y, float sx, float sy)>
+		{
+			{ UiScaleMode.MatchWidth, (400, 140, 2, 2) },
+			{ UiScaleMode.MatchHeight, (410, 150, 1.5f, 1.5f) },
+			{ UiScaleMode.Stretch, (400, 150, 2, 1.5f) },
+		};
+		foreach (var mode in expected)
+		{
+			RectTransform[] children = null;
+			Scene(() =>
+			{
+				AkCanvasScaler scaler = new GameObject("Canvas").AddComponent<AkCanvasScaler>();
+				scaler.UI_SCALE_MODE = mode.Key;
+				scaler.referenceResolution = new Vector2(480, 320);
+				children = new Vector2[] { new Vector2(-200, 0), new Vector2(200, 0), new Vector2(0, 100), new Vector2(0, -100) }.Select(p =>
+				{
+					RectTransform child = new GameObject("Child").AddComponent<RectTransform>();
+					child.anchoredPosition = p;
+					child.sizeDelta = new Vector2(40, 40);
+					child.parent = scaler.transform;
+					return child;
+				}).ToArray();
+			});
+
+			var (x, y, sx, sy) = mode.Value;
+			Assert.Equal(new[] { new Vector2(-x, 0), new Vector2(x, 0), new Vector2(0, y), new Vector2(0, -y) }, children.Select(c => c.anchoredPosition));
+			Assert.All(children, c => Assert.Equal(new Vector3(sx, sy, 1), c.localScale));
+		}
+		Screen.width = 480;
+		Screen.height = 320;
+	}
+
+	[Fact]
 	public void LiveObjectKeepsTheFirstAcrossLevelLoadsAndLaterCopiesGo ()
 	{
 		LiveObject.isCreated = false;
