@@ -31,7 +31,7 @@ public static class Program
 		touch = Array.IndexOf(args, "--touch") >= 0;
 		UnityEngine.Random.InitState(1);
 		Engine.quit = false;
-		Engine.layers = new string[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Destroyer" };
+		Engine.layers = new string[] { "Default", "Destroyer" };
 		Engine.levels = new Action[] { Menu, Level };
 		Engine.Load(0);
 	}

@@ -108,8 +108,6 @@ public class PartsTests
 			Assert.Equal(new[] { new Vector2(-x, 0), new Vector2(x, 0), new Vector2(0, y), new Vector2(0, -y) }, children.Select(c => c.anchoredPosition));
 			Assert.All(children, c => Assert.Equal(new Vector3(sx, sy, 1), c.localScale));
 		}
-		Screen.width = 480;
-		Screen.height = 320;
 	}
 
 	[Fact]
