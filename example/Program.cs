@@ -64,9 +64,10 @@ public static class Program
 			Engine.Frame(1 / 60f);
 			if (scoreText.text != shownScore)
 				Console.WriteLine(shownScore = scoreText.text);
-			if (gameOverText != null && gameOverText.enabled && !shownGameOver)
+			bool over = gameOverText != null && gameOverText.enabled;
+			if (over && !shownGameOver)
 				Console.WriteLine("game over");
-			shownGameOver = gameOverText != null && gameOverText.enabled;
+			shownGameOver = over;
 		}
 		if (Engine.quit)
 			Console.WriteLine("quit");

@@ -88,10 +88,11 @@ namespace UnityEngine
 			float best = float.MaxValue;
 			foreach (Collider c in Colliders())
 			{
+				Bounds box = c.bounds;
 				float near = 0, far = maxDistance;
 				for (int k = 0; k < 3; k++)
 				{
-					float o = ray.origin[k], d = ray.direction[k], lo = c.bounds.min[k], hi = c.bounds.max[k];
+					float o = ray.origin[k], d = ray.direction[k], lo = box.min[k], hi = box.max[k];
 					if (d == 0)
 					{
 						if (o < lo || o > hi)
