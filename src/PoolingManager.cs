@@ -22,7 +22,7 @@ public class PoolingManager {
 				{
 						for ( var y = 0; y < count [ x ]; y ++ )
 						{
-								var newObj = UnityEngine.Object.Instantiate ( balls[x] ) as Transform;
+								var newObj = UnityEngine.Object.Instantiate ( balls[x] );
 								newObj.name = String.Empty + newObj.GetInstanceID ();
 								availableObjects.Add ( newObj );
 								newObj.gameObject.SetActiveRecursively ( false );
@@ -38,17 +38,16 @@ public class PoolingManager {
 						// When the pool is not empty, a random pooled object is returned and obj
 						// is ignored, so the type returned can differ from obj.
 						var objNumber = UnityEngine.Random.Range ( 0, availableObjects.Count );
-						var temp = availableObjects [ objNumber ];
-						availableObjects.Remove ( availableObjects [ objNumber ] );
-						temp.gameObject.SetActiveRecursively ( true );
-						return temp;
+						var pooledObj = availableObjects [ objNumber ];
+						availableObjects.Remove ( pooledObj );
+						pooledObj.gameObject.SetActiveRecursively ( true );
+						return pooledObj;
 				}
 		
 				// The pool is empty, so a fresh clone of obj is made.
-				var Obj = null as Transform;
-				Obj = UnityEngine.Object.Instantiate ( obj ) as Transform;
-				Obj.name = String.Empty + Obj.GetInstanceID ();
-				return Obj;
+				var newObj = UnityEngine.Object.Instantiate ( obj );
+				newObj.name = String.Empty + newObj.GetInstanceID ();
+				return newObj;
 		}
 
 
