@@ -40,8 +40,8 @@ public class AkCanvasScaler : MonoBehaviour
 	{
 		// referenceResolution must be nonzero. For example, a 1080 px screen on a 720 reference
 		// gives 1.5.
-		wmult = ((float)Screen.width) / referenceResolution.x;
-		hmult = ((float)Screen.height) / referenceResolution.y;
+		wmult = Screen.width / referenceResolution.x;
+		hmult = Screen.height / referenceResolution.y;
 
 
 		switch (UI_SCALE_MODE)
@@ -141,16 +141,16 @@ public class AkCanvasScaler : MonoBehaviour
 				lowGapPercent = (-oldLowest / (referenceResolution.y * 0.5f));
 
 				// * Calculate how far up/down UI needs to shift to cover top/bottom of device
-				topVar = (((float)Screen.height * (highGapPercent / 2f) ) - newHighest);
-				bottomVar = -(((float)Screen.height * (lowGapPercent / 2f) ) + newLowest);
+				topVar = ((Screen.height * (highGapPercent / 2f) ) - newHighest);
+				bottomVar = -((Screen.height * (lowGapPercent / 2f) ) + newLowest);
 				break;
 
 			case UiScaleMode.MatchHeight:
 				highGapPercent = (oldHighest / (referenceResolution.x * 0.5f));
 				lowGapPercent = (-oldLowest / (referenceResolution.x * 0.5f));
 
-				topVar = (((float)Screen.width * (highGapPercent / 2f) ) - newHighest);
-				bottomVar = -(((float)Screen.width * (lowGapPercent / 2f) ) + newLowest);
+				topVar = ((Screen.width * (highGapPercent / 2f) ) - newHighest);
+				bottomVar = -((Screen.width * (lowGapPercent / 2f) ) + newLowest);
 				break;
 		}
 
