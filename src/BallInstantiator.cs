@@ -283,7 +283,7 @@ public class BallInstantiator : MonoBehaviour
            
 		    yield return new WaitForSeconds(particleLifeTime);//we wait for the particle lifetime which will be destroyed in that interval
            
-		    ballBlastParticlesPool.Destroy(ballBlastParticle.transform);//we destroy the particle
+		    ballBlastParticlesPool.Destroy(ballBlastParticle);//we destroy the particle
         break;
 		case "grenade":
             blastAudioSource.PlayOneShot(sounds.explosionSounds[Random.Range(0,sounds.explosionSounds.Length)]);//we play one shot from the random array of explosion sounds
@@ -292,7 +292,7 @@ public class BallInstantiator : MonoBehaviour
            
 		    yield return new WaitForSeconds(particleLifeTime);//we wait for the particle lifetime which will be destroyed in that interval
            
-		    explosionParticlesPool.Destroy(particle.transform);//we destroy the particle
+		    explosionParticlesPool.Destroy(particle);//we destroy the particle
         break;
         }
     }

@@ -30,22 +30,22 @@ public class Destroyer : MonoBehaviour
         	{
         	 	//we increment the score according to hit ball's type
         	 	//this section is a little bit repetitive, but this is the optimum way to assign different score values to different ball types, instead of Destroyer.cs we could assign these values to the "Ball" script, but it wouldn't be efficient
-        		if(col.GetComponent<Collider>().tag == "Football")
+        		if(col.tag == "Football")
         			leadDestroyer.score += 10;
 			
-				if(col.GetComponent<Collider>().tag == "Basketball")
+				if(col.tag == "Basketball")
         			leadDestroyer.score += 10;
         	 	
-				if(col.GetComponent<Collider>().tag == "Rugbyball")
+				if(col.tag == "Rugbyball")
         			leadDestroyer.score += 15;
         	 	
-				if(col.GetComponent<Collider>().tag == "Tennisball")
+				if(col.tag == "Tennisball")
         			leadDestroyer.score += 20;
         	 	
-				if(col.GetComponent<Collider>().tag == "Beachball")
+				if(col.tag == "Beachball")
         			leadDestroyer.score += 5;
         	 	
-        	 	if(col.GetComponent<Collider>().tag == "Grenade")
+        	 	if(col.tag == "Grenade")
         	 	{
 					StartCoroutine(ballInstantiator.Blast("grenade",col.transform.position));//we play explosion effect for grenade
 					ballInstantiator.gameOver = true;//since we hit grenade it is the end of the game
@@ -64,21 +64,21 @@ public class Destroyer : MonoBehaviour
 			leadDestroyer.lastID = col.name;//we save destroyer's last object id to make sure with isActive bool that the OnTriggerEnter will only work once per destroyer
 			
 			//if we touch the tag name of touched button, we play blast, then set the button inactive, send the touched ball to pool, then hit the button if we defined one
-        	if(col.GetComponent<Collider>().tag == "Play")
+        	if(col.tag == "Play")
         	{
             	ballInstantiator.play.SetActiveRecursively(false);//we set the play button passive
         	 	yield return StartCoroutine( ballInstantiator.Blast("ball",col.transform.position));//we play the blast particle
 				
 				Application.LoadLevel(Application.loadedLevel+1);//then work we want to execute
         	}
-			else if(col.GetComponent<Collider>().tag == "Retry")
+			else if(col.tag == "Retry")
         	{
         	 	ballInstantiator.retry.SetActiveRecursively(false);
         	 	yield return StartCoroutine(ballInstantiator.Blast("ball",col.transform.position));
 				
 				Application.LoadLevel(Application.loadedLevel);
 			}
-			else if(col.GetComponent<Collider>().tag == "Quit")
+			else if(col.tag == "Quit")
         	{
 				ballInstantiator.quit.SetActiveRecursively(false);
         	  	yield return StartCoroutine(ballInstantiator.Blast("grenade",col.transform.position));

@@ -69,17 +69,17 @@ public class LeadDestroyer : MonoBehaviour
 			if ( ! ballInstantiator.gameOver && ! ballInstantiator.inMenu )
 			{
 				//increment points on the basis of which ball is destroyed
-				if ( col.GetComponent<Collider>().tag == "Football" )
+				if ( col.tag == "Football" )
 					score += 10;
-				if ( col.GetComponent<Collider>().tag == "Basketball" )
+				if ( col.tag == "Basketball" )
 					score += 10;
-				if ( col.GetComponent<Collider>().tag == "Rugbyball" )
+				if ( col.tag == "Rugbyball" )
 					score += 15;
-				if ( col.GetComponent<Collider>().tag == "Tennisball" )
+				if ( col.tag == "Tennisball" )
 					score += 20;
-				if ( col.GetComponent<Collider>().tag == "Beachball" )
+				if ( col.tag == "Beachball" )
 					score += 5;
-				if ( col.GetComponent<Collider>().tag == "Grenade" )
+				if ( col.tag == "Grenade" )
 				{
 					StartCoroutine ( ballInstantiator.Blast ( "grenade", col.transform.position ));
 					ballInstantiator.gameOver = true;
@@ -97,21 +97,21 @@ public class LeadDestroyer : MonoBehaviour
 			// handled once per touch.
 			lastID = col.name;
 
-			if ( col.GetComponent<Collider>().tag == "Play" )
+			if ( col.tag == "Play" )
 			{
 				ballInstantiator.play.SetActiveRecursively ( false );
 				yield return StartCoroutine ( ballInstantiator.Blast ( "ball", col.transform.position ) );
 				Application.LoadLevel ( Application.loadedLevel +1 );
 			}
 
-			else if  ( col.GetComponent<Collider>().tag == "Retry" )
+			else if  ( col.tag == "Retry" )
 			{
 				ballInstantiator.retry.SetActiveRecursively ( false );
 				yield return StartCoroutine ( ballInstantiator.Blast ( "ball", col.transform.position ) );
 				Application.LoadLevel ( Application.loadedLevel );
 			}
 
-			else if  ( col.GetComponent<Collider>().tag == "Quit" )
+			else if  ( col.tag == "Quit" )
 			{
 				ballInstantiator.quit.SetActiveRecursively ( false );
 				yield return StartCoroutine ( ballInstantiator.Blast ( "grenade", col.transform.position ) );
