@@ -226,7 +226,7 @@ public class BallInstantiator : MonoBehaviour
 		
 		//================================
 		
-		int ii;
+		int rotationDirection;
 		
 		if(!gameOver && !inMenu)
 		{
@@ -241,12 +241,12 @@ public class BallInstantiator : MonoBehaviour
 				
 				ball.position =  new Vector3(Random.Range(ballInstantiator.GetComponent<Collider>().bounds.min.x,ballInstantiator.GetComponent<Collider>().bounds.max.x),ballInstantiator.position.y,ballInstantiator.position.z);//we instantiate the ball in random position through the defined boundaries
 				ball.GetComponent<Rigidbody>().AddForce(new Vector3(Random.Range(-minAngle,maxAngle),1f,0) * Random.Range(upForceMin,upForceMax),ForceMode.Impulse);//we shoot the ball up with some random up force and random angle
-				ii = Random.Range(-1,1);
+				rotationDirection = Random.Range(-1,1);
 				
-				if(ii==0) // we use -1 rotation to make rotate ccw possible
-					ii = 1;
+				if(rotationDirection==0) // we use -1 rotation to make rotate ccw possible
+					rotationDirection = 1;
 				
-				ball.GetComponent<Rigidbody>().AddTorque(Vector3.forward * rotationSpeed * ii,ForceMode.Impulse);//we rotate the ball with a constant rotation speed
+				ball.GetComponent<Rigidbody>().AddTorque(Vector3.forward * rotationSpeed * rotationDirection,ForceMode.Impulse);//we rotate the ball with a constant rotation speed
 				timer=0;//since we instantiated the ball, we reset the timer
 			}
 		}
